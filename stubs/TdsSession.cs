@@ -8,9 +8,6 @@ namespace SqlServerStandIn
     class TdsSession
     {
         const int PacketSize = 4096;
-        // SQL_Latin1_General_CP1_CI_AS: the default collation that the client encodes
-        // Char and Text parameters with
-        static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 
         readonly System.Net.Sockets.TcpClient client;
         readonly Stream stream;
@@ -114,10 +111,10 @@ namespace SqlServerStandIn
         {
             EnvChange(w, 1, "eshop");
             w.Write((byte)0xE3);
-            w.Write((ushort)(3 + Collation.Length));
+            w.Write((ushort)(3 + TdsColumn.Collation.Length));
             w.Write((byte)7);
-            w.Write((byte)Collation.Length);
-            w.Write(Collation);
+            w.Write((byte)TdsColumn.Collation.Length);
+            w.Write(TdsColumn.Collation);
             w.Write((byte)0);
             EnvChange(w, 4, PacketSize.ToString());
             string name = "SQL Server stand-in";

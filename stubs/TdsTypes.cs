@@ -8,7 +8,7 @@ namespace SqlServerStandIn
     // One parameter of an RPC request, its value decoded to a .NET value (null for NULL).
     class TdsParameter
     {
-        static readonly DateTime Epoch = new DateTime(1900, 1, 1);
+        internal static readonly DateTime Epoch = new DateTime(1900, 1, 1);
 
         public string Name;
         public bool Output;
@@ -27,9 +27,8 @@ namespace SqlServerStandIn
                 case 0x68: // BITN
                 case 0x6D: // FLTN
                 case 0x6F: // DATETIMN
-                    int size = r.ReadByte();
-                    p.Type = type == 0x68 ? typeof(bool) : type == 0x6F ? typeof(DateTime)
-                        : type == 0x6D ? (size == 4 ? typeof(float) : typeof(double)) : (size == 8 ? typeof(long) : typeof(int));
+                    r.ReadByte();
+                    p.Type = type == 0x68 ? typeof(bool) : type == 0x6F ? typeof(DateTime) : type == 0x6D ? typeof(double) : typeof(int);
                     byte[] data = r.ReadBytes(r.ReadByte());
                     if (data.Length > 0)
                         p.Value = Fixed(type, data);
@@ -47,23 +46,20 @@ namespace SqlServerStandIn
                     }
                     break;
                 case 0xE7: // NVARCHAR
-                case 0xEF: // NCHAR
-                case 0xA7: // VARCHAR
                 case 0xAF: // CHAR
                     p.Type = typeof(string);
                     ushort max = r.ReadUInt16();
                     r.ReadBytes(5);
                     data = max == 0xFFFF ? Plp(r) : Short(r);
                     if (data != null)
-                        p.Value = type >= 0xE7 ? Encoding.Unicode.GetString(data) : Encoding.Latin1.GetString(data);
+                        p.Value = (type == 0xE7 ? Encoding.Unicode : Encoding.Latin1).GetString(data);
                     break;
                 case 0x23: // TEXT
-                case 0x63: // NTEXT
                     p.Type = typeof(string);
                     r.ReadBytes(4 + 5);
                     int length = r.ReadInt32();
                     if (length >= 0)
-                        p.Value = (type == 0x63 ? Encoding.Unicode : Encoding.Latin1).GetString(r.ReadBytes(length));
+                        p.Value = Encoding.Latin1.GetString(r.ReadBytes(length));
                     break;
                 default:
                     throw new StandInException($"Parameter '{p.Name}' has TDS type 0x{type:X2}, which the stand-in does not read.");
@@ -95,15 +91,14 @@ namespace SqlServerStandIn
                 case 0x68:
                     return data[0] != 0;
                 case 0x6D:
-                    return data.Length == 4 ? BitConverter.ToSingle(data) : BitConverter.ToDouble(data);
+                    return BitConverter.ToDouble(data);
                 case 0x6F:
                     // smalldatetime: days and minutes since 1900; datetime: days and 1/300 seconds
                     return data.Length == 4
                         ? Epoch.AddDays(BitConverter.ToUInt16(data)).AddMinutes(BitConverter.ToUInt16(data, 2))
                         : Epoch.AddDays(BitConverter.ToInt32(data)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(data, 4) * 10 / 3.0));
                 default:
-                    return data.Length == 1 ? data[0] : data.Length == 2 ? BitConverter.ToInt16(data)
-                        : data.Length == 4 ? BitConverter.ToInt32(data) : (object)BitConverter.ToInt64(data);
+                    return data.Length == 2 ? BitConverter.ToInt16(data) : BitConverter.ToInt32(data);
             }
         }
     }
@@ -111,8 +106,9 @@ namespace SqlServerStandIn
     // A column of a result set, or an output parameter, with the TDS type that fits its .NET type.
     class TdsColumn
     {
-        static readonly DateTime Epoch = new DateTime(1900, 1, 1);
-        static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+        // SQL_Latin1_General_CP1_CI_AS, also the default collation that the client encodes
+        // Char and Text parameters with
+        internal static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 
         public readonly string Name;
         readonly Type type;
@@ -163,14 +159,12 @@ namespace SqlServerStandIn
                     return;
                 if (type == typeof(bool))
                     w.Write((bool)value);
-                else if (type == typeof(float))
-                    w.Write((float)value);
                 else if (type == typeof(double))
                     w.Write((double)value);
                 else if (type == typeof(DateTime))
                 {
                     var time = (DateTime)value;
-                    w.Write((time.Date - Epoch).Days);
+                    w.Write((time.Date - TdsParameter.Epoch).Days);
                     w.Write((uint)Math.Round(time.TimeOfDay.TotalMilliseconds * 0.3));
                 }
                 else if (Size == 4)
@@ -196,7 +190,7 @@ namespace SqlServerStandIn
 
         byte Token
         {
-            get { return type == typeof(bool) ? (byte)0x68 : type == typeof(DateTime) ? (byte)0x6F : type == typeof(float) || type == typeof(double) ? (byte)0x6D : (byte)0x26; }
+            get { return type == typeof(bool) ? (byte)0x68 : type == typeof(DateTime) ? (byte)0x6F : type == typeof(double) ? (byte)0x6D : (byte)0x26; }
         }
 
         // the fixed size of a number, bit or date-time; 0 for text
@@ -206,9 +200,9 @@ namespace SqlServerStandIn
             {
                 if (type == typeof(bool))
                     return 1;
-                if (type == typeof(int) || type == typeof(short) || type == typeof(byte) || type == typeof(sbyte) || type == typeof(ushort) || type == typeof(float))
+                if (type == typeof(int))
                     return 4;
-                if (type == typeof(long) || type == typeof(uint) || type == typeof(ulong) || type == typeof(double) || type == typeof(DateTime))
+                if (type == typeof(long) || type == typeof(double) || type == typeof(DateTime))
                     return 8;
                 return 0;
             }
