@@ -30,7 +30,7 @@ namespace SqlServerStandIn
                 {
                     while (true)
                     {
-                        byte[] message = ReadMessage(out byte type, out byte status);
+                        byte[] message = ReadMessage(out byte type);
                         var w = new BinaryWriter(new MemoryStream(), Encoding.Unicode);
                         if (type == 0x12)
                             Prelogin(w);
@@ -40,12 +40,7 @@ namespace SqlServerStandIn
                             Login(w);
                         }
                         else if (type == 0x03)
-                        {
-                            // a pooled connection's first request after reuse asks for a reset
-                            if ((status & 0x08) != 0)
-                                w.Write(new byte[] { 0xE3, 3, 0, 18, 0, 0 });
                             Rpc(w, new BinaryReader(new MemoryStream(message), Encoding.Unicode));
-                        }
                         else
                             // a batch of SQL text is not served; an attention is acknowledged
                             Done(w, 0xFD, (ushort)(type == 0x06 ? 0x20 : 0), 0, 0);
@@ -62,7 +57,7 @@ namespace SqlServerStandIn
         }
 
         // reads packets up to the one that ends the message
-        byte[] ReadMessage(out byte type, out byte status)
+        byte[] ReadMessage(out byte type)
         {
             var message = new MemoryStream();
             byte[] header = new byte[8];
@@ -74,7 +69,6 @@ namespace SqlServerStandIn
                 message.Write(payload);
             } while ((header[1] & 0x01) == 0);
             type = header[0];
-            status = header[1];
             return message.ToArray();
         }
 
