@@ -147,14 +147,13 @@ namespace SqlServerStandIn
         void Rpc(BinaryWriter w, BinaryReader r)
         {
             r.ReadBytes(r.ReadInt32() - 4);
-            ushort nameLength = r.ReadUInt16();
-            string procedure = nameLength == 0xFFFF ? "#" + r.ReadUInt16() : new string(r.ReadChars(nameLength));
+            string procedure = new string(r.ReadChars(r.ReadUInt16()));
             r.ReadUInt16();
-            var sent = new List<TdsParameter>();
-            while (r.BaseStream.Position < r.BaseStream.Length)
-                sent.Add(TdsParameter.Read(r));
             try
             {
+                var sent = new List<TdsParameter>();
+                while (r.BaseStream.Position < r.BaseStream.Length)
+                    sent.Add(TdsParameter.Read(r));
                 Call(w, procedure.Trim(), sent);
             }
             catch (Exception e) when (e is MySqlException || e is StandInException)

@@ -95,9 +95,9 @@ namespace DatabaseComponents.Tests
         public void SearchesAllOrAnyWords()
         {
             int pages;
-            Assert.Equal(new[] { 1, 4 }, Ids(CatalogAccess.Search("battery life", true, "1", out pages)));
+            // battery: 1, 4; screen: 1, 3, 5; workstation: 6, 7
+            Assert.Equal(new[] { 1 }, Ids(CatalogAccess.Search("battery screen", true, "1", out pages)));
             Assert.Equal(1, pages);
-            // screen: 1, 3, 5; workstation: 6, 7
             Assert.Equal(new[] { 5, 6 }, Ids(CatalogAccess.Search("screen, workstation", false, "2", out pages)));
             Assert.Equal(3, pages);
         }
