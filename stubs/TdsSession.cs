@@ -238,9 +238,13 @@ namespace SqlServerStandIn
                 } while (reader.NextResult());
                 affected = reader.RecordsAffected;
             }
-            object[] outputValues = outputs.Count > 0 ? results[^1].Rows[0] : null;
+            // the last result set holds the output parameters' values
+            object[] outputValues = null;
             if (outputs.Count > 0)
+            {
+                outputValues = results[^1].Rows[0];
                 results.RemoveAt(results.Count - 1);
+            }
 
             foreach (var (columns, rows) in results)
             {
