@@ -222,10 +222,12 @@ BEGIN
   FROM Orders o ORDER BY o.DateCreated DESC LIMIT Count;
 END //
 
+-- An end date without a time takes in the whole of that day.
 CREATE PROCEDURE OrdersGetByDate(IN StartDate DATETIME, IN EndDate DATETIME)
 BEGIN
   SELECT o.OrderID, o.DateCreated, o.DateShipped, o.Verified, o.Completed, o.Canceled, o.CustomerID, o.ContactName
-  FROM Orders o WHERE o.DateCreated BETWEEN StartDate AND EndDate ORDER BY o.DateCreated DESC;
+  FROM Orders o WHERE o.DateCreated >= StartDate AND (o.DateCreated <= EndDate OR DATE(o.DateCreated) = EndDate)
+  ORDER BY o.DateCreated DESC;
 END //
 
 CREATE PROCEDURE OrdersGetUnverifiedUncanceled()

@@ -19,6 +19,11 @@ namespace DatabaseComponents.Tests
             Assert.Equal(new[] { 5, 4 }, Ids(OrdersAccess.GetByRecent(2)));
             Assert.Equal(new[] { 4, 3, 2 }, Ids(OrdersAccess.GetByDate(
                 new DateTime(2026, 11, 2).ToString(), new DateTime(2026, 11, 16).ToString())));
+            // an end date without a time takes in that day's orders; a time bounds them exactly
+            string day = new DateTime(2026, 11, 15).ToString();
+            Assert.Equal(new[] { 4 }, Ids(OrdersAccess.GetByDate(day, day)));
+            Assert.Empty(Ids(OrdersAccess.GetByDate(
+                new DateTime(2026, 11, 15, 12, 0, 0).ToString(), new DateTime(2026, 11, 15, 16, 0, 0).ToString())));
             Assert.Equal(new[] { 2, 1 }, Ids(OrdersAccess.GetUnverifiedUncanceled()));
             Assert.Equal(new[] { 3 }, Ids(OrdersAccess.GetVerifiedUncompleted()));
         }
