@@ -966,12 +966,8 @@ namespace DatabaseComponents
 			SqlCommand comm = GenericDataAccess.CreateCommand();
 			comm.CommandText = "CatalogCreateProduct";
 
-			// This first parameter object is never added to the collection. The next statement
-			// replaces it.
-			SqlParameter param = comm.CreateParameter();
-
 			// Create a new parameter and add it to the parameters collection
-			param = comm.CreateParameter();
+			SqlParameter param = comm.CreateParameter();
 			param.ParameterName = "@ManufacturerID";
 			param.Value = manufacturerID; 
 			param.SqlDbType = SqlDbType.Int;
