@@ -1234,15 +1234,15 @@ namespace DatabaseComponents
 			comm.Parameters.Add(param);
 
 			// Extract the search keywords
-			int wordLength = 5;
+			int maxWords = 5;
 			// Any run of characters outside ASCII letters and digits splits words, so accented
 			// letters act as separators. A leading separator produces an empty first element,
 			// which the length check below drops.
 			string[] keywords = System.Text.RegularExpressions.Regex.Split(searchString,"[^a-zA-Z0-9]+");
 			int i=1;
-			// At most wordLength (5) keywords are sent, as @Word1 to @Word5. The loop stops once
+			// At most maxWords (5) keywords are sent, as @Word1 to @Word5. The loop stops once
 			// five are taken, even if more words remain.
-			for (int counter=0; counter<=keywords.GetUpperBound(0) && i<=wordLength; counter++) 
+			for (int counter=0; counter<=keywords.GetUpperBound(0) && i<=maxWords; counter++) 
 			{
 				// Only words of three or more characters are sent. For example, "HP, dv6 laptop
 				// 15" sends "dv6" as @Word1 and "laptop" as @Word2, while "HP" and "15" are
