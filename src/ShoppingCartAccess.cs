@@ -43,7 +43,7 @@ namespace DatabaseComponents
 
                     // The cookie lasts CartPersistDays from now; with 10, a cart made today is
                     // forgotten ten days later unless the cookie is renewed.
-                    return cartId.ToString();
+                    return cartId;
                 }
             }
         }
